@@ -222,7 +222,8 @@ public static class Host
         {
             return Find(word);
         }
-        return typeof(JsonMapper).GetMethod("ToObject", new[] { typeof(string) }).MakeGenericMethod(type).Invoke(null, new object[] { word });
+        MethodInfo toObject = typeof(JsonMapper).GetMethods().First(m => m.Name == "ToObject" && m.IsGenericMethod && m.GetParameters()[0].ParameterType == typeof(string));
+        return toObject.MakeGenericMethod(type).Invoke(null, new object[] { word });
     }
 
     static string Unquote(string word)

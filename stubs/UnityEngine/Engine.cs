@@ -482,7 +482,7 @@ namespace UnityEngine
                 Component made = (Component)Activator.CreateInstance(c.GetType(), true);
                 made.m_gameObject = copy;
                 copy.m_components.Add(made);
-                if (made is MonoBehaviour b) s_live.Add(b);
+                if (made is MonoBehaviour b && !copy.m_asset) s_live.Add(b);
                 map[c] = made;
             }
             foreach (Transform child in source.transform.m_children) CopyTree(child.gameObject, copy.transform, map);

@@ -82,6 +82,7 @@ public class Activeness : MonoBehaviour
                  
                 // Each claimed threshold sets one flag. Values other than 40, 60, 80 and 100 are
                 // ignored.
+                _reward1 = _reward2 = _reward3 = _reward4 = false;
                 for (int i = 0; i < res.Data["Rewarded"].Count; i++)
                 {
                     Debug.Log(i+"++++++++++" + res.Data["Rewarded"][i]);

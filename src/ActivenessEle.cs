@@ -27,7 +27,7 @@ public class ActivenessEle : MonoBehaviour
             _text.gameObject.SetActive(true);
             _effect.SetActive(false);
             _back.gameObject.SetActive(false);
-            _text.text = "已领取";
+            _text.text = Singleton<LanguageSystem>.Instance.IDTable.GetUIString("已领取");
             _text.color = Color.gray;
         }
         else

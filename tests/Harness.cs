@@ -57,10 +57,7 @@ public static class Harness
             }
             dir = copy;
         }
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
+        int port = FreePort();
         lock (s_out) s_out.Clear();
         Action<string> capture = delegate(string line) { lock (s_out) s_out.AppendLine(line); };
         Server.Print = capture;
@@ -70,6 +67,15 @@ public static class Harness
         PlayerPrefs.DeleteAll();
         Singleton<LanguageSystem>.Instance.CurrentLanguage = "EN";
         Host.Scene(delegate(GameClient client) { client.m_strServerURL = "http://127.0.0.1:" + port + "/"; });
+    }
+
+    public static int FreePort()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return port;
     }
 
     /// <summary>Runs host commands, one a line; returns what they printed (dump's tree included), without the

@@ -101,9 +101,7 @@ public class Battle_Result_MsgBox : MessageBox
             m_Sprite_Combo.gameObject.SetActive(true);
             m_Label_ComboX.gameObject.SetActive(true);
             m_Label_Combo.gameObject.SetActive(true);
-            // Only a combo of exactly 5 uses "max". A combo of 6 or more looks for a sprite named
-            // after the number.
-            if (combo ==5)
+            if (combo >=5)
             {
                 m_Sprite_Combo.spriteName = "max";
             }

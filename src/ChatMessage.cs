@@ -233,7 +233,6 @@ public class ChatMessage : MonoBehaviour
                 return;
 
             text = text.Replace("event:", string.Empty);
-            text = text.ToLower();
 
             if (text.StartsWith("card_"))
             {

@@ -429,10 +429,10 @@ public class UICardGroup : MonoBehaviour
     
     #region Siwtch the character's current CardGroup
     /// <summary>
-    /// Asks the server to make DefaultGroup the default, then reloads. On failure DefaultGroup goes
-    /// back to m_strNowGroupId, the last id confirmed.
+    /// Asks the server to make DefaultGroup the default, then shows it and reloads. On failure
+    /// DefaultGroup goes back to oldGroupId and the deck on show stays.
     /// </summary>
-    void ShowCardGroupView()
+    void ShowCardGroupView(string oldGroupId)
     {
         UISystem.Instance.ShowLoading(gameObject);
         WWWForm param = new WWWForm();
@@ -445,11 +445,12 @@ public class UICardGroup : MonoBehaviour
             {
 				// chear data and get new CardGroup Data and change nowGroupId
 				m_strNowGroupId = UserData.Instance.Info.DefaultGroup;
+				CurrentId = UserData.Instance.Info.DefaultGroup;
 				OnGUIGetCardGroup();
             }
             else
             {
-                UserData.Instance.Info.DefaultGroup = m_strNowGroupId;   // 设值默认卡组
+                UserData.Instance.Info.DefaultGroup = oldGroupId;   // 设值默认卡组
             }
         }
         );
@@ -468,7 +469,6 @@ public class UICardGroup : MonoBehaviour
 
     void DealDefaultCardGroup(String id)
     {
-        CurrentId = id;
         // Placeholder ids are never sent to the server; only real decks change the default group.
         if (id.StartsWith("g"))
         {
@@ -477,8 +477,9 @@ public class UICardGroup : MonoBehaviour
         }
         else
         {
+            string oldGroupId = UserData.Instance.Info.DefaultGroup;
             UserData.Instance.Info.DefaultGroup = id;
-            ShowCardGroupView();
+            ShowCardGroupView(oldGroupId);
         } 
     }
 

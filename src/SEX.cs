@@ -1,0 +1,5 @@
+public enum SEX
+{
+    SEX_MALE,
+    SEX_FAMALE,
+}

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using LitJson;
 using UnityEngine;
 
@@ -18,8 +17,6 @@ public class GameClient : MonoBehaviour
     public string m_strPassPortPayURL = "http://127.0.0.1:8780/passport/";
     public string m_strGameName = "cardgame";
     public string m_strServerURL = "http://127.0.0.1:8780/";
-
-    private List<Action> m_nextTick = new List<Action>();
 
     public string UDID
     {
@@ -57,27 +54,10 @@ public class GameClient : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs the action in the next Update. SDK callbacks call this from their own threads.
+    /// Runs the action in the next Update, through Loom's queue, since SDK callbacks call this from their own threads.
     /// </summary>
     public void NextTick(Action action)
     {
-        lock (m_nextTick)
-        {
-            m_nextTick.Add(action);
-        }
-    }
-
-    void Update()
-    {
-        Action[] actions;
-        lock (m_nextTick)
-        {
-            actions = m_nextTick.ToArray();
-            m_nextTick.Clear();
-        }
-        foreach (Action action in actions)
-        {
-            action();
-        }
+        Loom.QueueOnMainThread(action);
     }
 }

@@ -228,8 +228,8 @@ public class UICardGroup : MonoBehaviour
                 if (countryWarGroupId == int.Parse(data["Groups"][i]["GroupId"].ToString()))
                 {
                     JsonData warGroup = GroupData[0];
-                    GroupData[0] = data["Groups"][i];
                     GroupData[i] = warGroup;
+                    GroupData[0] = data["Groups"][i];
                 }
                 else
                 {

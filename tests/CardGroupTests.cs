@@ -114,6 +114,20 @@ public class CardGroupTests
     }
 
     [Fact]
+    public void WarDeckListedFirstShowsAtPositionZeroWithItsCards()
+    {
+        // Deck 3, listed first and the player's default, becomes the war deck.
+        string groups = File.ReadAllText(Harness.Replies + "/card.GetCardGroup.json");
+        Harness.Start(new Dictionary<string, string> { { "card.GetCardGroup", groups.Replace("\"legionWarGroupId\":\"5\"", "\"legionWarGroupId\":\"3\"") } });
+        string shown = Harness.Run(Open + "dump UICardGroup");
+        Assert.Contains("m_BtnLeft (inactive)", shown);
+        Assert.Contains("Card0\n      m_objCardLock (inactive)\n      m_objCardUnLock\n        m_uisprCardBackground sprite \"card_frame_small_1\"\n        m_uitexCardTex texture \"Texture/CardImg/101\"", shown);
+        Assert.Contains("\"No.0   War deck\"\nm_uilabGroupID label \"War deck\"", Name());
+        Assert.Contains("m_uilabAck label \"1625\"", Harness.Run(Right + Left + "dump UICardGroup/m_UICardUserInfo"));
+        Assert.DoesNotContain("Exception", Harness.Out);
+    }
+
+    [Fact]
     public void PagingEndsHideTheArrowsAndTheLastSlotSellsADeck()
     {
         Harness.Start(Game(20, "5"));

@@ -196,14 +196,14 @@ public class Activeness : MonoBehaviour
                 _top.GetComponent<ActivenessEle>().Init(point, get4); 
             }
         }
-        // A total of exactly "100" shows three digits and initialises all four chests.
-        if (point == "100")
+        // A total of 100 or more, such as "110", shows three digits and initialises all four chests.
+        if (int.Parse(point) >= 100)
         {
-            transform.FindChild("Number/1").GetComponent<UISprite>().spriteName = "1";
+            transform.FindChild("Number/1").GetComponent<UISprite>().spriteName = point.Substring(0, 1);
             transform.FindChild("Number/2").gameObject.SetActive(true);
-            transform.FindChild("Number/2").GetComponent<UISprite>().spriteName = "0";
+            transform.FindChild("Number/2").GetComponent<UISprite>().spriteName = point.Substring(1, 1);
             transform.FindChild("Number/3").gameObject.SetActive(true);
-            transform.FindChild("Number/3").GetComponent<UISprite>().spriteName = "0";
+            transform.FindChild("Number/3").GetComponent<UISprite>().spriteName = point.Substring(2, 1);
             _wood.GetComponent<ActivenessEle>().Init(point, get1);
             _silver.GetComponent<ActivenessEle>().Init(point, get2);
             _gold.GetComponent<ActivenessEle>().Init(point, get3);

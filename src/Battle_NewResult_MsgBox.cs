@@ -56,9 +56,8 @@ public class Battle_NewResult_MsgBox : MessageBox
             }
         }
 
-        // This fires on every result screen opened while FreshStep holds exactly one entry,
-        // whether the battle was won or lost.
-        if (UserData.Instance.Info.FreshStep.Count==1)
+        // This fires on every won battle's result screen while FreshStep holds exactly one entry.
+        if (win && UserData.Instance.Info.FreshStep.Count==1)
         {
             MixpanelControlInterface.Instance.SendEvent("113_Frame_Quest1-1Victory");
             FlurryControlInterface.flurryTrackEvent("113_Frame_Quest1-1Victory");

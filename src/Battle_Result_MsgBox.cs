@@ -43,8 +43,8 @@ public class Battle_Result_MsgBox : MessageBox
             m_pobjSpriteWinBG.mainTexture = lostbg;
         }
 
-        // This fires on every result screen, won or lost, while FreshStep holds exactly one entry.
-        if (UserData.Instance.Info.FreshStep.Count==1)
+        // This fires on every won battle's result screen while FreshStep holds exactly one entry.
+        if (win && UserData.Instance.Info.FreshStep.Count==1)
         {
             MixpanelControlInterface.Instance.SendEvent("113_Frame_Quest1-1Victory");
             FlurryControlInterface.flurryTrackEvent("113_Frame_Quest1-1Victory");

@@ -65,6 +65,7 @@ public class ActivenessTests
     [InlineData("79", "40", "79 Claimed,ready,Not reached,Not reached")]
     [InlineData("80", "40,60", "80 Claimed,Claimed,ready,Not reached")]
     [InlineData("100", "60,100", "100 ready,Claimed,ready,Claimed")]
+    [InlineData("110", "40,100", "110 Claimed,ready,ready,Claimed")]
     public void DigitsAndChestsFollowThePointBandsAndRewarded(string point, string rewarded, string expected)
     {
         Harness.Start(new Dictionary<string, string> { { "task.GetDailyTaskInfo", TaskInfo(point, rewarded) } });

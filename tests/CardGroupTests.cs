@@ -147,5 +147,9 @@ public class CardGroupTests
         Harness.Run(Open + Left + Left + Right + Left);
         Assert.Contains("No.3 ", Name());
         Assert.Equal("3", UserData.Instance.Info.DefaultGroup);
+        Harness.Start(Game(36, "5", "\"3\",\"5\"", "0"));
+        Harness.Run(Open + Right + Left);
+        Assert.Contains("No.2 ", Name());
+        Assert.Equal("3", UserData.Instance.Info.DefaultGroup);
     }
 }

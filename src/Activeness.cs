@@ -112,34 +112,34 @@ public class Activeness : MonoBehaviour
             {
                 foreach (string key in res.Data["ActionRecord"].Keys)
                 {
-                    GameObject m_pObject = Instantiate(_listItem) as GameObject;
-                    m_pObject.name = key;
-                    m_pObject.transform.parent = _list.gameObject.transform; 
-                    m_pObject.transform.localScale = Vector3.one; 
-                    m_pObject.transform.localPosition = new Vector3(0f, 0f, 0f);
-                    m_pObject.transform.FindChild("name").GetComponent<UILabel>().text = res.Data["ActionRecord"][key]["Desc"].ToString();
+                    GameObject row = Instantiate(_listItem) as GameObject;
+                    row.name = key;
+                    row.transform.parent = _list.transform; 
+                    row.transform.localScale = Vector3.one; 
+                    row.transform.localPosition = Vector3.zero;
+                    row.transform.FindChild("name").GetComponent<UILabel>().text = res.Data["ActionRecord"][key]["Desc"].ToString();
                     // Progress is capped for display: Times 5 with MaxTimes 3 shows "3/3".
                     // int.Parse throws if either field is not an integer.
                     if (int.Parse(res.Data["ActionRecord"][key]["Times"].ToString()) >= int.Parse(res.Data["ActionRecord"][key]["MaxTimes"].ToString()))
                     {
-                        m_pObject.transform.FindChild("number").GetComponent<UILabel>().text = res.Data["ActionRecord"][key]["MaxTimes"].ToString() + "/" + res.Data["ActionRecord"][key]["MaxTimes"].ToString();
+                        row.transform.FindChild("number").GetComponent<UILabel>().text = res.Data["ActionRecord"][key]["MaxTimes"].ToString() + "/" + res.Data["ActionRecord"][key]["MaxTimes"].ToString();
                     }
                     else
                     {
-                        m_pObject.transform.FindChild("number").GetComponent<UILabel>().text = res.Data["ActionRecord"][key]["Times"].ToString() + "/" + res.Data["ActionRecord"][key]["MaxTimes"].ToString();
+                        row.transform.FindChild("number").GetComponent<UILabel>().text = res.Data["ActionRecord"][key]["Times"].ToString() + "/" + res.Data["ActionRecord"][key]["MaxTimes"].ToString();
 
                     }
                     // Done arrives as a string, and only "1" counts as done.
                     if (res.Data["ActionRecord"][key]["Done"].ToString() == "1")
                     {
-                        m_pObject.transform.FindChild("backgroud").GetComponent<UISprite>().spriteName = "Ok";
+                        row.transform.FindChild("backgroud").GetComponent<UISprite>().spriteName = "Ok";
                     }
                     else
                     {
-                        m_pObject.transform.FindChild("backgroud").GetComponent<UISprite>().spriteName = "No"; 
+                        row.transform.FindChild("backgroud").GetComponent<UISprite>().spriteName = "No"; 
                     }
-                    m_pObject.transform.FindChild("point").GetComponent<UILabel>().text = res.Data["ActionRecord"][key]["Point"].ToString();
-                    _items.Add(key, m_pObject); 
+                    row.transform.FindChild("point").GetComponent<UILabel>().text = res.Data["ActionRecord"][key]["Point"].ToString();
+                    _items.Add(key, row); 
                 }
                 // UIGrid lays out the new rows only on Reposition. Without it they stay stacked at
                 // the zero local position set above.
@@ -165,11 +165,9 @@ public class Activeness : MonoBehaviour
         // other chests keep their Reset state.
         if (int.Parse(point) >= 10 && int.Parse(point) < 100)
         {
-            string pp1 = point.Substring(0, 1);
-            transform.FindChild("Number/1").GetComponent<UISprite>().spriteName = pp1;
-            string pp2 = point.Substring(1, 1);
+            transform.FindChild("Number/1").GetComponent<UISprite>().spriteName = point.Substring(0, 1);
             transform.FindChild("Number/2").gameObject.SetActive(true);
-            transform.FindChild("Number/2").GetComponent<UISprite>().spriteName = pp2;
+            transform.FindChild("Number/2").GetComponent<UISprite>().spriteName = point.Substring(1, 1);
             transform.FindChild("Number/3").gameObject.SetActive(false);
             // The bands are cumulative: each higher band also initialises every chest below it.
             if (int.Parse(point) >= 40 && int.Parse(point) < 60)

@@ -41,7 +41,7 @@ public class ActivenessEle : MonoBehaviour
     public void Rest()
     {     
         _effect.SetActive(false); 
-        _text.text = Singleton<LanguageSystem>.Instance.IDTable.GetUIString("未完成");;
+        _text.text = Singleton<LanguageSystem>.Instance.IDTable.GetUIString("未完成");
         _back.gameObject.SetActive(false);   
     }
     /// <summary>

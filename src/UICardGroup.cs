@@ -15,7 +15,7 @@ public class UICardGroup : MonoBehaviour
 	
     GameObject m_objHeadersSet;
 
-    UICardsRunesSet m_UICradsRunesSet;
+    UICardsRunesSet m_UICardsRunesSet;
 
 	public UIRuneMain m_UIRuneMain;
 
@@ -29,7 +29,7 @@ public class UICardGroup : MonoBehaviour
 	
 	string m_strNowGroupId;
 
-    bool m_bIsCreateNewGroud;
+    bool m_bIsCreateNewGroup;
 
     /// <summary>
     /// Maps group id to display position; CardGroupIdIndexList is its inverse, and both must be
@@ -277,9 +277,9 @@ public class UICardGroup : MonoBehaviour
             {
                 // This local hides the field of the same name, so the field is never assigned
                 // here.
-                UICardsRunesSet m_UICradsRunesSet = layer.GetComponent<UICardsRunesSet>();
-                m_UICradsRunesSet.IsCreateNewGroud = m_bIsCreateNewGroud;
-                m_UICradsRunesSet.Init(bShowCards, this);
+                UICardsRunesSet m_UICardsRunesSet = layer.GetComponent<UICardsRunesSet>();
+                m_UICardsRunesSet.IsCreateNewGroup = m_bIsCreateNewGroup;
+                m_UICardsRunesSet.Init(bShowCards, this);
 
             }));
 	}
@@ -353,7 +353,7 @@ public class UICardGroup : MonoBehaviour
         {
             m_ChangeCardGroupName.gameObject.SetActive(false);
 
-            m_bIsCreateNewGroud = true;
+            m_bIsCreateNewGroup = true;
             m_strNowGroupId = "0";
             if (UserData.Instance.Info.Level >= 35)
             {
@@ -389,7 +389,7 @@ public class UICardGroup : MonoBehaviour
 
         EditCardModel.Instance.CurrentEditCardGroupId = groupID;
         m_strNowGroupId = groupID;
-        m_bIsCreateNewGroud = false;
+        m_bIsCreateNewGroup = false;
         UISystem.Instance.BroadcastMessage("UpdateGroupId", ("No."+ CardGroupIdList[groupID].ToString()));
         // Cards come from the deck on show, but runes below always come from DefaultGroup.
         string[] groups = UserData.Instance.CardGroup.GetUserCardGroup(groupID).GetUserCardIDs();

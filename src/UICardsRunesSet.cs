@@ -10,19 +10,19 @@ public class UICardsRunesSet : MonoBehaviour
     public UIGrid m_Grid;
     public GameObject m_objItem;                // row template, a label, kept hidden
 
-    bool m_bIsCreateNewGroud;
+    bool m_bIsCreateNewGroup;
 
-    public bool IsCreateNewGroud
+    public bool IsCreateNewGroup
     {
-        get { return m_bIsCreateNewGroud; }
-        set { m_bIsCreateNewGroud = value; }
+        get { return m_bIsCreateNewGroup; }
+        set { m_bIsCreateNewGroup = value; }
     }
 
     public void Init(bool bShowCards, UICardGroup cardGroup)
     {
         UserCardGroupData data = UserData.Instance.CardGroup;
         string[] inGroup = new string[0];
-        if (!m_bIsCreateNewGroud)
+        if (!m_bIsCreateNewGroup)
         {
             UserCardGroupData.UserCardGroup group = data.GetUserCardGroup(EditCardModel.Instance.CurrentEditCardGroupId);
             inGroup = bShowCards ? group.GetUserCardIDs() : group.GetUserRuneIDs();

@@ -20,15 +20,15 @@ public class UICardGroupElement : MonoBehaviour
 	
 	public UILabel m_labelLevel;
 	
-	string m_n32ID;
+	string m_strID;
 
-    bool m_bEquipRune;
+    bool m_bEquipCard;
 
     int m_n32Pos = -1;
 
     public string CardID
     {
-        get { return m_n32ID; }
+        get { return m_strID; }
     }
 
     public int Pos
@@ -37,9 +37,9 @@ public class UICardGroupElement : MonoBehaviour
         set { m_n32Pos = value; }
     }
 
-    public bool IsEquipRune
+    public bool IsEquipCard
     {
-        get { return m_bEquipRune; }
+        get { return m_bEquipCard; }
     }
 
     public bool IsLock
@@ -60,8 +60,8 @@ public class UICardGroupElement : MonoBehaviour
         m_objCardUnLock.SetActive(false);
         m_labelNextLevel.gameObject.SetActive(false);
         m_objCardLock_sprite.SetActive(m_bIsLock);
-        m_bEquipRune = false;
-        m_n32ID = null;
+        m_bEquipCard = false;
+        m_strID = null;
     }
 
     public void SetNextLevel(int level)
@@ -83,20 +83,20 @@ public class UICardGroupElement : MonoBehaviour
 			m_objCardUnLock.SetActive(false);
             m_labelNextLevel.gameObject.SetActive(false);
             m_objCardLock_sprite.SetActive(false);
-			m_bEquipRune = false;
+			m_bEquipCard = false;
 			
-			m_n32ID = null;
+			m_strID = null;
 			
 			return;
 		}
 		
 		m_objCardLock.SetActive(false);
 		m_objCardUnLock.SetActive(true);
-		m_bEquipRune = true;
+		m_bEquipCard = true;
 		
-		m_n32ID = id;
+		m_strID = id;
 		
-		UserCardInfo cardInfo = UserData.Instance.CardGroup.GetUserCardInfo(m_n32ID.ToString());
+		UserCardInfo cardInfo = UserData.Instance.CardGroup.GetUserCardInfo(m_strID);
 		if(cardInfo == null){
 			return;
 		}
@@ -151,9 +151,9 @@ public class UICardGroupElement : MonoBehaviour
 
     void OnClick()
     {
-        if (!String.IsNullOrEmpty(m_n32ID))
+        if (!String.IsNullOrEmpty(m_strID))
         {
-			TiptopCardDetails.CreateCardID (m_n32ID,"round_peizhikapai","round_queding", 
+			TiptopCardDetails.CreateCardID (m_strID,"round_peizhikapai","round_queding", 
 			                               delegate(string id, int btnid) 
 			                               {
 				if(btnid == 0)SendMessageUpwards("OnGUIShowGroupSet");

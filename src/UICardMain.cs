@@ -7,9 +7,9 @@ public class UICardMain : MonoBehaviour
 	/// Card id to slot index; entries are never removed, so a card id maps to the last slot it
 	/// filled.
 	/// </summary>
-	Dictionary<string, int> m_dicEquipRunes = new Dictionary<string, int>();
+	Dictionary<string, int> m_dicEquipCards = new Dictionary<string, int>();
 	
-	int m_32MaxEquipNum;
+	int m_n32MaxEquipNum;
 	
 	public UICardGroupElement[] m_UICardGroupElements;
 	
@@ -29,10 +29,10 @@ public class UICardMain : MonoBehaviour
         {
             // Fills the first slot that is unlocked and empty; with every slot full the card is
             // only logged and not shown.
-            if (!m_UICardGroupElements[i].IsLock && !m_UICardGroupElements[i].IsEquipRune)
+            if (!m_UICardGroupElements[i].IsLock && !m_UICardGroupElements[i].IsEquipCard)
             {
                 m_UICardGroupElements[i].setCardID(id);
-                m_dicEquipRunes[id] = i;
+                m_dicEquipCards[id] = i;
 
                 return;
             }
@@ -42,9 +42,9 @@ public class UICardMain : MonoBehaviour
 
     public void UnEquipCard(string id)
     {
-        if (m_dicEquipRunes.ContainsKey(id))
+        if (m_dicEquipCards.ContainsKey(id))
         {
-            m_UICardGroupElements[m_dicEquipRunes[id]].setCardID(null);
+            m_UICardGroupElements[m_dicEquipCards[id]].setCardID(null);
         }
         else
         {
@@ -54,7 +54,7 @@ public class UICardMain : MonoBehaviour
 
     public void setMaxEquipNum(int num,int nextLevel)
     {
-        m_32MaxEquipNum = num;
+        m_n32MaxEquipNum = num;
         int end = num > m_UICardGroupElements.Length ? m_UICardGroupElements.Length : num;
         for (int i = 0; i < end; ++i)
         {

@@ -59,7 +59,7 @@ public class UICardUserInfo : MonoBehaviour
 	
 	public void updateAck()
 	{
-        int WarGroupId = -1;
+        int warGroupIndex = -1;
         UserInfo userInfo = UserData.Instance.Info;
         string[] groups = UserData.Instance.CardGroup.GetUserCardGroupIDs();
         // Moves the war deck to position 0 so the numbering matches the deck screen.
@@ -81,7 +81,7 @@ public class UICardUserInfo : MonoBehaviour
         {
             if(groups[i] == UserData.Instance.CardGroup.WarGroupid)
             {
-                WarGroupId = i;
+                warGroupIndex = i;
                 break;
             }
         }
@@ -90,19 +90,19 @@ public class UICardUserInfo : MonoBehaviour
 			if (groups[i] == userInfo.DefaultGroup)
 			{
                 // Position 0 is shown as 1. With a war deck at 0, every other deck falls in the i
-                // > WarGroupId branch, so for example i = 2 gives 3, which GroupID shows as deck
+                // > warGroupIndex branch, so for example i = 2 gives 3, which GroupID shows as deck
                 // 2.
-                if(WarGroupId == -1)
+                if(warGroupIndex == -1)
                 {
     				GroupID = i + 1;
                 }
                 else
                 {
-                    if(i == WarGroupId)
+                    if(i == warGroupIndex)
                     {
                       GroupID = 1;
                     }
-                    else if(i > WarGroupId)
+                    else if(i > warGroupIndex)
                     {
                         GroupID = i + 1;
                     }

@@ -152,11 +152,11 @@ public class IfreeSDK : Singleton<IfreeSDK>
                 // Products are fetched once per channel and then kept on the channel info.
                 if (null == payChanelInfo.PayChannelProductInfo)
                 {
-                    m_IfreePaymentService.GetPayChannelProducts(payChanelInfo.pcId, null, delegate(Ifree.Model.ServerResultMsg serverRenturnResult)
+                    m_IfreePaymentService.GetPayChannelProducts(payChanelInfo.pcId, null, delegate(Ifree.Model.ServerResultMsg serverReturnResult)
                     {
                         Loom.QueueOnMainThread(delegate()
                         {
-                            callback.Invoke(serverRenturnResult.returnCode);
+                            callback.Invoke(serverReturnResult.returnCode);
                         });
                     });
 
@@ -252,8 +252,8 @@ public class IfreeSDK : Singleton<IfreeSDK>
         {
             UISystem.Instance.CreateMessageBox("CommonWindows/Alpha_MsgBox", delegate(GameObject layer)
             {
-                Alpha_MsgBox Alpha_MsgBox = layer.GetComponent<Alpha_MsgBox>();
-                Alpha_MsgBox.Init(strmsgid, "dialog_sclose");
+                Alpha_MsgBox alpha_Mb = layer.GetComponent<Alpha_MsgBox>();
+                alpha_Mb.Init(strmsgid, "dialog_sclose");
             }
             );
         });
